@@ -1,0 +1,4 @@
+/// <summary>
+/// NONE comes first, so a default or unset value means no weapon.
+/// </summary>
+public enum PlayerWeapon{ NONE, PISTOL, SHOTGUN, AR };
