@@ -90,8 +90,7 @@ public class GameData {
 
 	public static void Reset () {
 		playerHealth = 1;
-		// Clears the position; the field default of Davenport is not restored.
-		playerPos = string.Empty;
+		playerPos = "Davenport";
 		playerResource = 0;
 		timeElapsed = 0;
 		hoursElapsed = 0;
