@@ -1,0 +1,35 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts a new game: the engine's objects are gone, the game's static events are
+/// unhooked and GameData and the city list are new.
+/// </summary>
+public abstract class SceneTest
+{
+    protected SceneTest()
+    {
+        Host.Reset();
+        foreach (FieldInfo f in typeof(GameData).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+            if (typeof(Delegate).IsAssignableFrom(f.FieldType))
+                f.SetValue(null, null);
+        GameData.Reset();
+        GameData.pistolAmmo = GameData.shotgunAmmo = GameData.arAmmo = 0;
+        CityData.cities.Clear();
+    }
+
+    protected static void Load(Action build)
+    {
+        Host.AddScene("Test", build);
+        Host.LoadFirstScene();
+    }
+
+    protected static void Frames(int count, float dt = 0.02f) => Host.Step(dt, count);
+
+    protected static T Make<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name, typeof(T)).GetComponent<T>();
+}
