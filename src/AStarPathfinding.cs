@@ -181,9 +181,9 @@ public class AStarPathfinding : Pathfinding<CityNode>
 				if (prev[step] != null)
 				{
 					Graph<CityNode>.Edge path = graph.GetEdge(prev[step], step);
-					// Edges are collected from destination back to start, each step merged with
-					// the + operator.
-					pathGraph = pathGraph + new Graph<CityNode>(path);
+					// Edges are collected from destination back to start, so each earlier road
+					// goes in front to keep the vertices in travel order.
+					pathGraph = new Graph<CityNode>(path) + pathGraph;
 				}
 
 				step = prev[step];
