@@ -43,15 +43,19 @@ public static class Scenes
     static void BuildOverview()
     {
         Transform map = new GameObject("Map", typeof(PanMapView)).transform;
+        map.GetComponent<PanMapView>().minBound = new Vector2(-100, -50);
+        map.GetComponent<PanMapView>().maxBound = new Vector2(100, 50);
         CityNode davenport = City("Davenport", 101724, 165, 0, null);
-        CityNode iowaCity = City("Iowa City", 74828, 110, 0, null);
-        CityNode cedarRapids = City("Cedar Rapids", 137710, 105, 25, null);
-        CityNode desMoines = City("Des Moines", 214133, 0, 0, DesMoines);
+        CityNode iowaCity = City("Iowa City", 74828, 115, -15, null);
+        CityNode cedarRapids = City("Cedar Rapids", 137710, 110, 10, null);
+        CityNode desMoines = City("Des Moines", 214133, 5, 0, DesMoines);
+        CityNode councilBluffs = City("Council Bluffs", 62799, -125, 0, "Council Bluffs");
         Road(davenport, iowaCity, 57);
         Road(davenport, cedarRapids, 80);
         Road(cedarRapids, iowaCity, 27);
         Road(iowaCity, desMoines, 114);
         Road(cedarRapids, desMoines, 127);
+        Road(desMoines, councilBluffs, 134);
 
         Thumbnail preview = new GameObject("Thumbnail", typeof(Thumbnail)).GetComponent<Thumbnail>();
         preview.CityName = Label(preview.transform, "City Name");
@@ -59,7 +63,7 @@ public static class Scenes
         preview.Distance = Label(preview.transform, "Distance");
         preview.Time = Label(preview.transform, "Time");
         preview.Resources = Label(preview.transform, "Resources");
-        foreach (CityNode node in new[] { davenport, iowaCity, cedarRapids, desMoines })
+        foreach (CityNode node in new[] { davenport, iowaCity, cedarRapids, desMoines, councilBluffs })
         {
             node.preview = preview;
             node.transform.SetParent(map);
