@@ -43,15 +43,15 @@ public class NoiseTrigger : MonoBehaviour
 		}
 	}
 
-	public static ScentTrigger GenerateScentTrigger()
+	public static NoiseTrigger GenerateNoiseTrigger()
 	{
 		GameObject obj = new GameObject("Noise Trigger");
 		obj.AddComponent<CircleCollider2D>().isTrigger = true;
-		obj.AddComponent<ScentTrigger>();
+		obj.AddComponent<NoiseTrigger>();
 		// Created inactive, so the caller sets intensity and position before turning it on.
 		obj.SetActive(false);
 
-		return obj.GetComponent<ScentTrigger>();
+		return obj.GetComponent<NoiseTrigger>();
 	}
 
 	void OnDrawGizmos()

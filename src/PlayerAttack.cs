@@ -377,5 +377,9 @@ public class PlayerAttack : MonoBehaviour
 
     private void GenerateNoise()
     {
+        NoiseTrigger noise = NoiseTrigger.GenerateNoiseTrigger();
+        noise.intensity = volume;
+        noise.transform.position = transform.position;
+        noise.gameObject.SetActive(true);
     }
 }
