@@ -115,7 +115,7 @@ public class PlayerMovement : MonoBehaviour
             //only play the animation when the player is in motion
             anim.SetBool("isMoving", false);
             //Reset the moveSpeed back to it's starting value whenever player stops moving
-            moveSpeed = minSpeed; 
+            moveSpeed = currMinSpeed;
         }
         //Set movement of player to velocity of rigidbody component attached to player
         rb.velocity = dir.normalized * moveSpeed;
