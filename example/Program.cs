@@ -33,7 +33,7 @@ public static class Program
 
         string scene = SceneManager.GetActiveScene().name;
         Console.WriteLine("Arrived: scene " + scene + ", day " + GameData.daysElapsed + " hour " + GameData.hoursElapsed);
-        Host.Step(0.1f);
+        Host.Step(0.1f, 10);
         return scene == Scenes.DesMoines ? 0 : 1;
     }
 }

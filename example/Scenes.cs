@@ -40,7 +40,7 @@ public static class Scenes
         return text;
     }
 
-    static void BuildOverview()
+    public static void BuildOverview()
     {
         Transform map = new GameObject("Map", typeof(PanMapView)).transform;
         map.GetComponent<PanMapView>().minBound = new Vector2(-100, -50);
@@ -86,23 +86,105 @@ public static class Scenes
         Label(new GameObject("Tooltip", typeof(Tooltip)).transform, "Text");
     }
 
-    static void BuildDesMoines()
+    static T Make<T>(string name, Transform parent = null, params System.Type[] more) where T : Component
     {
-        GameObject player = new GameObject("Player", typeof(PlayerMovement), typeof(Rigidbody2D), typeof(CircleCollider2D));
-        new GameObject("Sprite", typeof(Animator)).transform.SetParent(player.transform);
+        GameObject go = new GameObject(name, more.Prepend(typeof(T)).ToArray());
+        go.transform.SetParent(parent);
+        return go.GetComponent<T>();
+    }
 
-        new GameObject("Main Camera", typeof(CameraFollow)).GetComponent<CameraFollow>().target = player.transform;
+    static GameObject Prompt(string name, Transform parent)
+    {
+        GameObject prompt = Make<Animator>(name, parent).gameObject;
+        prompt.SetActive(false);
+        return prompt;
+    }
 
-        Joystick joystick = new GameObject("Joystick", typeof(Joystick)).GetComponent<Joystick>();
+    public static void BuildDesMoines()
+    {
+        Transform ui = new GameObject("Canvas").transform;
+        FloatingTextPool pool = Make<FloatingTextPool>("Floating Text", ui);
+        for (int i = 0; i < 4; i++)
+            Label(Make<FloatingText>("Text " + i, pool.transform, typeof(Animation)).transform, "Label");
+        Make<HitFeeback>("Hit Feedback", ui, typeof(Animation));
+        Make<GameOver>("Game Over", ui);
+        GameOverPrompt gameOver = Make<GameOverPrompt>("Game Over Prompt", ui);
+        gameOver.delay = 1;
+        gameOver.gameOverText = Prompt("Game Over Text", ui);
+        gameOver.respawnPrompt = Prompt("Respawn Prompt", ui);
+        gameOver.quitPrompt = Prompt("Quit Prompt", ui);
+        Make<KeyTutorialPrompt>("Aim Prompt", ui, typeof(Animation)).keys = new[] { KeyCode.LeftShift };
+        Make<TouchTutorialPrompt>("Tap Prompt", ui, typeof(Animation)).minTap = 2;
+
+        GameObject player = new GameObject("Player", typeof(PlayerMovement), typeof(PlayerAttack), typeof(PlayerHealth),
+            typeof(PlayerHealthTaunt), typeof(DropScent), typeof(Rigidbody2D), typeof(CircleCollider2D));
+        Make<Animator>("Sprite", player.transform, typeof(SpriteRenderer), typeof(SortOrderInLayerByPosition));
+        Make<PlayerScent>("Scent", player.transform, typeof(CircleCollider2D)).GetComponent<CircleCollider2D>().isTrigger = true;
+        player.GetComponent<PlayerHealth>().AffectSpeed = true;
+        player.GetComponent<DropScent>().maxCount = 3;
+        player.GetComponent<DropScent>().scentParent = new GameObject("Scents").transform;
+        PlayerAttack attack = player.GetComponent<PlayerAttack>();
+        attack.bulletParent = new GameObject("Bullets").transform;
+        attack.bullet = Make<Bullet>("Bullet", null, typeof(CircleCollider2D));
+        attack.bullet.gameObject.SetActive(false);
+        attack.shotgunSpread = 0.2f;
+
+        Make<CameraFollow>("Main Camera").target = player.transform;
+        Transform tileMap = Make<SortOrderInLayerByPositionTileMap>("Tile Map").transform;
+        tileMap.position = new Vector3(0, 3);
+        Make<SpriteRenderer>("Tiles", tileMap);
+
+        Joystick joystick = Make<Joystick>("Joystick");
         joystick.gameObject.tag = "GameController";
-        joystick.background = new GameObject("Background", typeof(RectTransform)).GetComponent<RectTransform>();
-        joystick.track = new GameObject("Track", typeof(RectTransform)).GetComponent<RectTransform>();
-        joystick.background.SetParent(joystick.transform);
-        joystick.track.SetParent(joystick.transform);
+        joystick.background = Make<RectTransform>("Background", joystick.transform);
+        joystick.track = Make<RectTransform>("Track", joystick.transform);
 
-        GameObject exit = new GameObject("City Exit", typeof(CityExitBound), typeof(CircleCollider2D));
+        ZombieBehaviour zombie = Make<ZombieBehaviour>("Zombie", null, typeof(NPCHealth), typeof(CircleCollider2D));
+        Make<Animator>("Sprite", zombie.transform, typeof(FixRotation));
+        zombie.minMoveSpeed = zombie.maxMoveSpeed = 2;
+        zombie.minAttackRate = zombie.maxAttackRate = 0.5f;
+        zombie.damage = 5;
+        zombie.gameObject.SetActive(false);
+        ZombieSpawner spawner = Make<ZombieSpawner>("Zombie Spawner");
+        spawner.obj = zombie.gameObject;
+        spawner.maxCount = 2;
+        spawner.parent = new GameObject("Zombies").transform;
+        InfiniSpawn spawn = Make<InfiniSpawn>("Spawn Points");
+        spawn.spawnPoints = new[] { new Vector3(5, 0), new Vector3(40, 0), new Vector3(-40, 0) }
+            .Select(p => { Transform t = new GameObject("Spawn Point").transform; t.position = p; return t; }).ToArray();
+
+        AudioManager music = Make<AudioManager>("Music");
+        music.tracks = new[] { 2, 5 }.Select(exit => new DynamicLoop {
+            intro = AudioClip.Create("Intro " + exit, 88200, 2, 44100, false),
+            loop = AudioClip.Create("Loop " + exit, 441000, 2, 44100, false), milestoneExit = exit }).ToArray();
+        music.source = new[] { Make<AudioSource>("Source A", music.transform), Make<AudioSource>("Source B", music.transform) };
+        ZombieAggroSFX sfx = Make<ZombieAggroSFX>("Zombie Sounds", null, typeof(AudioSource));
+        sfx.aggroSfx = new[] { AudioClip.Create("Groan", 22050, 1, 44100, false) };
+        sfx.hurtSfx = new[] { AudioClip.Create("Hurt", 22050, 1, 44100, false) };
+        sfx.dieSfx = new[] { AudioClip.Create("Die", 22050, 1, 44100, false) };
+
+        GunPickUp gun = Make<GunPickUp>("Pistol", null, typeof(CircleCollider2D));
+        gun.transform.position = new Vector3(3, 3);
+        (gun.player, gun.type, gun.ammo) = (attack, PlayerWeapon.PISTOL, 12);
+        gun.TutorialPrompt = Prompt("Shoot Prompt", ui);
+        foreach (int i in new[] { 1, 2 })
+        {
+            ResourcePickUp crate = Make<ResourcePickUp>("Crate " + i, null, typeof(CircleCollider2D));
+            crate.cityName = DesMoines;
+            crate.transform.position = new Vector3(-5 * i, 5);
+        }
+        Make<PersistentResources>("Persistent Resources").cityName = DesMoines;
+
+        DoorBehaviour door = Make<DoorBehaviour>("Door", null, typeof(CircleCollider2D));
+        door.model = Make<CircleCollider2D>("Door Model", door.transform, typeof(Animator));
+        Make<_TutorialDoorInteraction>("Door Tutorial").TutorialPrompt = new[] { Prompt("Door Prompt", ui) };
+
+        CityExitBound exit = Make<CityExitBound>("City Exit", null, typeof(CircleCollider2D));
         exit.transform.position = new Vector3(0, -20);
         exit.GetComponent<CircleCollider2D>().isTrigger = true;
-        exit.GetComponent<CityExitBound>().overviewMap = Overview;
+        exit.overviewMap = Overview;
+        _TutorialCityBounds bounds = Make<_TutorialCityBounds>("City Bounds");
+        bounds.cityBounds = new Collider2D[] { Make<CircleCollider2D>("Exit Wall", exit.transform) };
+        bounds.TutorialPrompt = Prompt("Exit Prompt", ui);
     }
 }

@@ -176,7 +176,8 @@ namespace UnityEngine
 
         static void Phase(string message)
         {
-            foreach (MonoBehaviour b in behaviours.ToArray())
+            // What is switched on during a phase waits for the next frame.
+            foreach (MonoBehaviour b in behaviours.Where(Runs).ToArray())
             {
                 if (!Runs(b)) continue;
                 if (!b.started) { b.started = true; Call(b, "Start"); }
