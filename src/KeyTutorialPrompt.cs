@@ -16,7 +16,20 @@ public class KeyTutorialPrompt : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The prompt removes itself on its first frame.
-        Destroy(gameObject);
+        if (!complete)
+        {
+            foreach (KeyCode key in keys)
+            {
+                if (Input.GetKeyDown(key))
+                {
+                    complete = true;
+                    anim.Play();
+                }
+            }
+        }
+        else if (!anim.isPlaying)
+        {
+            Destroy(gameObject);
+        }
     }
 }
