@@ -177,6 +177,9 @@ public static class Scenes
 
         DoorBehaviour door = Make<DoorBehaviour>("Door", null, typeof(CircleCollider2D));
         door.model = Make<CircleCollider2D>("Door Model", door.transform, typeof(Animator));
+        DoorBehaviour backDoor = Make<DoorBehaviour>("Back Door", null, typeof(CircleCollider2D));
+        backDoor.model = Make<CircleCollider2D>("Door Model", backDoor.transform, typeof(Animator));
+        backDoor.startOpen = true;
         Make<_TutorialDoorInteraction>("Door Tutorial").TutorialPrompt = new[] { Prompt("Door Prompt", ui) };
 
         CityExitBound exit = Make<CityExitBound>("City Exit", null, typeof(CircleCollider2D));

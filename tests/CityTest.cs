@@ -1,8 +1,9 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-/// <summary>Des Moines as the example builds it, with the map as the scene its exit loads.</summary>
+/// <summary>Des Moines as the example builds it, entered from the map.</summary>
 public abstract class CityTest : SceneTest
 {
     protected GameObject player;
@@ -11,10 +12,11 @@ public abstract class CityTest : SceneTest
 
     protected void LoadCity(int frames = 1)
     {
-        Host.AddScene(Scenes.DesMoines, Scenes.BuildDesMoines);
         Host.AddScene(Scenes.Overview, Scenes.BuildOverview);
+        Host.AddScene(Scenes.DesMoines, Scenes.BuildDesMoines);
         Host.LoadFirstScene();
-        Frames(frames);
+        SceneManager.LoadScene(Scenes.DesMoines);
+        Frames(1 + frames);
         attack = Get<PlayerAttack>();
         player = attack.gameObject;
         body = player.GetComponent<Collider2D>();

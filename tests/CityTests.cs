@@ -88,7 +88,7 @@ public class CityTests : CityTest
         attack.PickUpWeapon(PlayerWeapon.SHOTGUN, 2);
         Aim(true, 0, 1);
         Assert.Equal(5, All<Bullet>().Select(b => b.dir.x).Distinct().Count());
-        SceneManager.LoadScene(0);
+        SceneManager.LoadScene(1);
         Frames(1);
         Assert.Equal((3, 1, 0), (GameData.pistolAmmo, GameData.shotgunAmmo, GameData.arAmmo));
 
@@ -99,7 +99,7 @@ public class CityTests : CityTest
         Assert.Equal(new Vector3(1, 1).normalized, Assert.Single(All<Bullet>()).dir);
         player.GetComponent<PlayerHealth>().Hit(100);
         Frames(101);
-        SceneManager.LoadScene(0);
+        SceneManager.LoadScene(1);
         Frames(1);
         Assert.Equal((3, 1, 0), (GameData.pistolAmmo, GameData.shotgunAmmo, GameData.arAmmo));
     }
