@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// Each test starts a new game: the engine's objects are gone, the game's static events are
-/// unhooked and GameData and the city list are new.
+/// unhooked, the music's aggro count is zero and GameData and the city list are new.
 /// </summary>
 public abstract class SceneTest
 {
@@ -21,6 +21,7 @@ public abstract class SceneTest
         GameData.Reset();
         GameData.pistolAmmo = GameData.shotgunAmmo = GameData.arAmmo = 0;
         CityData.cities.Clear();
+        typeof(AudioManager).GetField("aggro", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
     }
 
     protected static void Load(Action build)
