@@ -30,12 +30,13 @@ namespace UnityEngine
         internal static double time;
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        internal static IEnumerable<GameObject> Tree(GameObject g, bool activeOnly)
+        // The object and its descendants that are active.
+        internal static IEnumerable<GameObject> Tree(GameObject g)
         {
-            if (activeOnly && !g.activeInHierarchy) yield break;
+            if (!g.activeInHierarchy) yield break;
             yield return g;
             foreach (Transform child in g.transform.children.ToArray())
-                foreach (GameObject d in Tree(child.gameObject, activeOnly))
+                foreach (GameObject d in Tree(child.gameObject))
                     yield return d;
         }
 
@@ -76,7 +77,7 @@ namespace UnityEngine
         internal static void Awaken(GameObject g)
         {
             if (loading) return;
-            foreach (GameObject d in Tree(g, true))
+            foreach (GameObject d in Tree(g))
                 foreach (MonoBehaviour b in d.components.OfType<MonoBehaviour>().ToArray())
                     Awake(b);
         }
@@ -101,10 +102,7 @@ namespace UnityEngine
 
         static GameObject Clone(GameObject original, Dictionary<Object, Object> map)
         {
-            bool wasLoading = loading;
-            loading = true;
             var copy = new GameObject(original.name, original.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
-            loading = wasLoading;
             copy.active = original.active;
             copy.tag = original.tag;
             map[original] = copy;
@@ -159,11 +157,12 @@ namespace UnityEngine
             }
             else if (obj is Component c)
             {
-                if (c is MonoBehaviour b && b.awoken)
-                    Call(b, "OnDestroy");
-                if (c is MonoBehaviour) behaviours.Remove((MonoBehaviour)c);
-                if (!(c is Transform) || c.gameObject.destroyed)
-                    c.gameObject.components.Remove(c);
+                if (c is MonoBehaviour b)
+                {
+                    if (b.awoken) Call(b, "OnDestroy");
+                    behaviours.Remove(b);
+                }
+                c.gameObject.components.Remove(c);
                 invokes.RemoveAll(i => i.target == c);
             }
             obj.destroyed = true;
@@ -276,11 +275,11 @@ namespace UnityEngine
         internal static float fixedAccumulator;
         public static float time => (float)Engine.time;
         public static float deltaTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
     }
 
-    public enum KeyCode { None, Space, Escape, LeftShift }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { Space, Escape, LeftShift }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {

@@ -42,14 +42,12 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public void SetInteger(string name, int value) => ints[name] = value;
-        public void SetBool(string name, bool value) => bools[name] = value;
-        public void SetTrigger(string name) => bools[name] = true;
-        public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        public void SetInteger(string name, int value) => values[name] = value;
+        public void SetBool(string name, bool value) => values[name] = value;
+        public void SetTrigger(string name) => values[name] = true;
         /// <summary>Also tells whether a trigger has been set.</summary>
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
+        public bool GetBool(string name) => values.TryGetValue(name, out object v) && v is true;
     }
 
     /// <summary>Plays until Stop, as no clip runs here.</summary>
