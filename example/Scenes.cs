@@ -33,7 +33,7 @@ public static class Scenes
         b.neighbours = b.neighbours.Append(new CityNode.Path { to = a, distance = miles }).ToArray();
     }
 
-    public static Text Label(Transform parent, string name)
+    static Text Label(Transform parent, string name)
     {
         Text text = new GameObject(name, typeof(Text)).GetComponent<Text>();
         text.transform.SetParent(parent);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves the player from keyboard axes or the first touch, easing speed from minSpeed toward
+/// Moves the player from keyboard axes or the first touch, easing speed from currMinSpeed toward
 /// currMaxSpeed.
 /// </summary>
 public class PlayerMovement : MonoBehaviour
