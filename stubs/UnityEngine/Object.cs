@@ -44,7 +44,7 @@ namespace UnityEngine
         }
 
         public bool activeSelf => active;
-        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
         {
@@ -112,7 +112,7 @@ namespace UnityEngine
     {
         internal bool isEnabled = true;
         public bool enabled { get => isEnabled; set => isEnabled = value; }
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
+        internal bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
