@@ -176,10 +176,10 @@ public class MapTests : SceneTest
     [Fact]
     public void SuppliesClampAtZeroAndADeathTakesBackWhatWasNotConfirmed()
     {
-        ResourcePickUp pickUp = Make<ResourcePickUp>();
+        ResourcePickUp pickUp = Make<ResourcePickUp>("Crate");
         GameData.AddResource(pickUp);
         GameData.ConfirmResources();
-        Assert.Equal(8, GameData.AddResource(pickUp) - 2);
+        Assert.Equal(10, GameData.AddResource(pickUp));
         GameData.ClearResources();
         Assert.Equal(5, GameData.GetResourceCount());
 

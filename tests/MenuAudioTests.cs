@@ -8,9 +8,6 @@ using Xunit;
 
 public class MenuAudioTests : CityTest
 {
-    static T Make<T>(string name, params System.Type[] more) where T : Component =>
-        new GameObject(name, more.Prepend(typeof(T)).ToArray()).GetComponent<T>();
-
     static Button Wired(string name, UnityEngine.Events.UnityAction handler)
     {
         Button button = Make<Button>(name);

@@ -32,5 +32,6 @@ public abstract class SceneTest
 
     protected static void Frames(int count, float dt = 0.02f) => Host.Step(dt, count);
 
-    protected static T Make<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name, typeof(T)).GetComponent<T>();
+    protected static T Make<T>(string name, params Type[] more) where T : Component =>
+        new GameObject(name, more.Prepend(typeof(T)).ToArray()).GetComponent<T>();
 }
