@@ -111,7 +111,6 @@ namespace UnityEngine
             {
                 Component n = (Component)Activator.CreateInstance(c.GetType(), true);
                 n.gameObject = copy;
-                if (c is Behaviour b) ((Behaviour)n).isEnabled = b.isEnabled;
                 copy.components.Add(n);
                 map[c] = n;
             }

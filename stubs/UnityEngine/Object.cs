@@ -55,7 +55,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
@@ -76,7 +76,7 @@ namespace UnityEngine
                 Engine.Call(b, methodName, value);
         }
 
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
+        internal void BroadcastMessage(string methodName, SendMessageOptions options)
         {
             if (!activeInHierarchy) return;
             foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
@@ -110,8 +110,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool isEnabled = true;
-        public bool enabled { get => isEnabled; set => isEnabled = value; }
+        public bool enabled = true;
         internal bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
