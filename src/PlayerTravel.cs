@@ -83,8 +83,7 @@ public class PlayerTravel : MonoBehaviour
 
 		// Move towards the target
 		timeElapsed += Time.deltaTime / timeToReachTarget;
-		// Lerp runs from startPosition to the current target, and startPosition is set only in
-		// SetTarget.
+		// Lerp runs from where the current road began to its end.
 		transform.position = Vector3.Lerp(startPosition, tpos, timeElapsed);
 		
 
@@ -101,7 +100,13 @@ public class PlayerTravel : MonoBehaviour
                 destination.LoadScene();
 
 			if (path.Count > 0)
+			{
+				// The next road starts here and takes its own miles / travelSpeed hours.
+				startPosition = transform.position;
+				timeElapsed = 0;
+				timeToReachTarget = (float)(int)(pathfinder.CalcPath(target, path.Peek()) / travelSpeed) / hoursPerSec;
 				target = path.Dequeue();
+			}
 			else
 				target = null;
 		}

@@ -45,8 +45,15 @@ public class MapTests : SceneTest
         Transform player = PlayerTravel.instance.transform;
         Frames(10, 0.1f);
         Assert.True(player.position.y < 0, "heads for Iowa City, the first road's end");
+        float longestStep = 0;
         for (int i = 0; i < 400 && SceneManager.GetActiveScene().name == Scenes.Overview; i++)
+        {
+            Vector3 before = player.position;
             Frames(1, 0.1f);
+            longestStep = System.Math.Max(longestStep, (player.position - before).magnitude);
+        }
+
+        Assert.True(longestStep < 2, "each road is travelled in its own hours, about one map unit a frame, not " + longestStep);
 
         Assert.Equal("Council Bluffs", SceneManager.GetActiveScene().name);
         Assert.Equal((1, 1), (GameData.daysElapsed, GameData.playerResource));
