@@ -82,6 +82,10 @@ public class AStarPathfinding : Pathfinding<CityNode>
 		Debug.Log("Drawing path from " + startVertex.ToString() + " to " + endVertex.ToString());
 
 		Graph<CityNode> pathGraph = FindShortestPath(graph,  startVertex, endVertex);
+		// An unreachable destination has no path.
+		if (pathGraph == null)
+			return null;
+
 		path = new Queue<CityNode>();
 
 		// The order of vertices in the path graph decides the travel queue order.

@@ -151,7 +151,11 @@ public class PlayerTravel : MonoBehaviour
 	public void SetTarget(CityNode t)
 	{
 		Debug.Log("Player will travel from " + position.cityName + " to " + t.cityName);
-		path = pathfinder.FindPath(position, t);
+		Queue<CityNode> found = pathfinder.FindPath(position, t);
+		// A city that no road reaches is not travelled to.
+		if (found == null)
+			return;
+		path = found;
 
 		if(path.Count == 0)
 		{

@@ -76,14 +76,17 @@ public class MapTests : SceneTest
     }
 
     [Fact]
-    public void PathsFollowTheRoadsInTravelOrderAndUnreachableCitiesAreZeroMilesAway()
+    public void PathsFollowTheRoadsInTravelOrderAndUnreachableCitiesAreZeroMilesAwayAndStayed()
     {
-        LoadMap(1);
+        LoadMap(0);
         GameObject lone = new GameObject("Ames");
         lone.SetActive(false);
         lone.AddComponent<CityNode>().cityName = "Ames";
         lone.GetComponent<CityNode>().neighbours = new CityNode.Path[0];
         lone.SetActive(true);
+        Frames(60);
+        Node("Ames").OnPointerClick(new PointerEventData());
+        Assert.Equal("Davenport", GameData.playerPos);
         AStarPathfinding pathfinder = new AStarPathfinding();
         pathfinder.GenerateGraph(Object.FindObjectsOfType<CityNode>());
 
