@@ -19,6 +19,8 @@ public class CampButtonController : MonoBehaviour
         if(firstInstance)
         {
             button.interactable = false;
+            // Held like a camp under way, so Update keeps it disabled until health is full.
+            isCamping = true;
             firstInstance = false;
         }
     }

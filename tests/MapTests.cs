@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -99,9 +100,12 @@ public class MapTests : SceneTest
     [Fact]
     public void CampingIsOfferedOnlyToTheHurtWithSuppliesAndRunsTheHoursToTheDaysEnd()
     {
+        typeof(CampButtonController).GetField("firstInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+        (GameData.playerResource, GameData.playerHealth) = (2, 0.5f);
         LoadMap(1);
         Button button = Object.FindObjectOfType<Button>();
-        GameData.playerResource = 2;
+        Assert.False(button.interactable, "the session's first camp button starts disabled");
+        GameData.playerHealth = 1;
         Frames(1);
         Assert.False(button.interactable);
         GameData.playerHealth = 0.5f;
