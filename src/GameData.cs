@@ -81,10 +81,12 @@ public class GameData {
 	}
 
 	/// <summary>
-	/// Takes back everything collected since the last ConfirmResources.
+	/// Takes back everything collected since the last ConfirmResources, down to none left.
 	/// </summary>
 	public static void ClearResources() {
 		playerResource -= resourcesCollected;
+		if (playerResource < 0)
+			playerResource = 0;
 		resourcesCollected = 0;
 	}
 
@@ -92,6 +94,7 @@ public class GameData {
 		playerHealth = 1;
 		playerPos = "Davenport";
 		playerResource = 0;
+		resourcesCollected = 0;
 		timeElapsed = 0;
 		hoursElapsed = 0;
 		daysElapsed = 0;

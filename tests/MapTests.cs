@@ -201,14 +201,20 @@ public class MapTests : SceneTest
         GameData.OnAllResourcesDepleted += () => depleted = true;
         Assert.Equal(0, GameData.DepleteResource(7));
         Assert.True(depleted);
+        GameData.AddResource(pickUp);
+        GameData.DepleteResource(3);
+        GameData.ClearResources();
+        Assert.Equal(0, GameData.GetResourceCount());
     }
 
     [Fact]
     public void ANewGameStartsInDavenportWithEverythingCleared()
     {
         new CityData("Iowa City", 1, Vector3.zero).removedResources.Add("Crate");
-        (GameData.playerPos, GameData.daysElapsed, GameData.playerResource, GameData.playerHealth) = ("Iowa City", 3, 4, 0.2f);
+        GameData.AddResource(Make<ResourcePickUp>("Crate"));
+        (GameData.playerPos, GameData.daysElapsed, GameData.playerHealth) = ("Iowa City", 3, 0.2f);
         GameData.Reset();
+        GameData.ClearResources();
         Assert.Equal(("Davenport", 0, 0, 1f), (GameData.playerPos, GameData.daysElapsed, GameData.playerResource, GameData.playerHealth));
         Assert.Empty(CityData.cities["Iowa City"].removedResources);
     }
