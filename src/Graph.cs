@@ -15,7 +15,7 @@ public class Graph {
 		V = new Vertex[v];
 		// Every ordered pair of distinct vertices gets an edge, so v vertices need C(v,2)*2; for 4
 		// that is 6*2 = 12.
-		E = new Edge[(Combination(v, 2)) * 2];
+		E = new Edge[v * (v - 1)];
 
 		// initialize all vertices
 		for (int i = 0; i < V.Length; i++) {

@@ -32,6 +32,8 @@ public class GraphTests
         Assert.Null(g.GetEdge(b, a));
         Assert.Equal(3, g.ToArray().Length);
         Assert.Equal(2, g.GetTotalDegree());
-        Assert.Equal(12, new V(4).GetTotalDegree() / 2);
+        V complete = new V(13);
+        Assert.Equal(156, complete.GetTotalDegree() / 2);
+        Assert.Equal(12, complete.GetAdjacent(complete.ToArray()[0]).Length);
     }
 }

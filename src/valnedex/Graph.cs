@@ -36,8 +36,7 @@ namespace valnedex
 		public Graph(int v)
 		{
 			V = new Vertex[v];
-			// Factorial overflows int above 12, so this size is only right for small v.
-			E = new Edge[Combination(v, 2) * 2];
+			E = new Edge[v * (v - 1)];
 
 			for (int i = 0; i < V.Length; i++)
 				V[i] = new Vertex();
@@ -195,13 +194,16 @@ namespace valnedex
 		#region Graph Vertex and Edge Classes
 		// Defines a graph vertex with a generic value.
 		// Two vertices are considered equal if and only 
-		// their values are equal.
+		// their values are equal; a blank one equals only itself.
 		public class Vertex
 		{
 			public T value;
+			// Set on a vertex made without a value, which then equals only itself.
+			private bool blank;
 
 			public Vertex()
 			{
+				blank = true;
 			}
 
 			public Vertex(T value)
@@ -215,7 +217,7 @@ namespace valnedex
 			}
 
 			// Two vertices are equal if and only if their
-			// values are equal
+			// values are equal, or they are one blank vertex
 			public static bool operator ==(Vertex v1, Vertex v2)
 			{
 				// If the first is null, equal only if both are null.
@@ -229,6 +231,9 @@ namespace valnedex
 				{
 					return false;
 				}
+
+				if (v1.blank || v2.blank)
+					return System.Object.ReferenceEquals(v1, v2);
 
 				// Throws if v1.value is null.
 				return v1.value.Equals(v2.value);
@@ -247,6 +252,9 @@ namespace valnedex
 				{
 					return true;
 				}
+
+				if (v1.blank || v2.blank)
+					return !System.Object.ReferenceEquals(v1, v2);
 
 				return !v1.value.Equals(v2.value);
 			}
