@@ -115,12 +115,12 @@ public class AudioManager : MonoBehaviour {
 
     public static void ZombieAggro(Vector3 pos)
     {
-        // At the last tier aggro is no longer counted.
-        if (current == milestones.Length - 1)
-            return;
-
         aggro++;
         Debug.Log("Zombie aggroed: " + aggro);
+
+        // At the last tier there is no next track to move to.
+        if (current == milestones.Length - 1)
+            return;
 
         // Reaching the current tier's milestoneExit advances one tier and queues its music.
         if(aggro >= milestones[current])
@@ -133,11 +133,11 @@ public class AudioManager : MonoBehaviour {
 
     public static void ZombieDeaggro(Vector3 pos)
     {
-        if (current == 0)
-            return;
-
         aggro--;
         Debug.Log("Zombie deaggroed: " + aggro);
+
+        if (current == 0)
+            return;
 
         // Drops a tier once aggro falls below the previous tier's threshold.
         if (aggro < milestones[current-1])

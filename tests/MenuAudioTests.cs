@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
@@ -153,14 +154,15 @@ public class MenuAudioTests : CityTest
     public void DeaggroFallsBackPastTracksThatCannotBeBacktrackedAndWithoutASpawnerTheFirstTrackLoops()
     {
         AudioClip clip(string name) => AudioClip.Create(name, 44100, 1, 44100, false);
-        void Music(bool spawner, int tracks)
+        void Music(bool spawner, int tracks, int first = 1)
         {
             Host.Reset();
+            typeof(AudioManager).GetField("aggro", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
             Load(() =>
             {
             if (spawner) Make<ZombieSpawner>("Spawner");
             AudioManager music = Make<AudioManager>("Music");
-            music.tracks = Enumerable.Range(0, tracks).Select(i => new DynamicLoop { loop = clip("Loop " + i), milestoneExit = i + 1, canBacktrack = i != 1 }).ToArray();
+            music.tracks = Enumerable.Range(0, tracks).Select(i => new DynamicLoop { loop = clip("Loop " + i), milestoneExit = i + first, canBacktrack = i != 1 }).ToArray();
             music.source = new[] { Make<AudioSource>("A"), Make<AudioSource>("B") };
             });
         }
@@ -172,6 +174,17 @@ public class MenuAudioTests : CityTest
         ZombieBehaviour.OnZombieDeaggro(Vector3.zero);
         Frames(110);
         Assert.Equal(new[] { "Loop 2", "Loop 0" }, sources.Select(s => s.clip.name));
+
+        Music(true, 3, 2);
+        Frames(1);
+        int moves = 0;
+        AudioManager.OnMilestone += () => moves++;
+        foreach (char zombie in "+-+")
+            (zombie == '+' ? ZombieBehaviour.OnZombieAggro : ZombieBehaviour.OnZombieDeaggro)(Vector3.zero);
+        Assert.Equal(0, moves);
+        foreach (char zombie in "+++-")
+            (zombie == '+' ? ZombieBehaviour.OnZombieAggro : ZombieBehaviour.OnZombieDeaggro)(Vector3.zero);
+        Assert.Equal(2, moves);
 
         Music(false, 1);
         Frames(150);
