@@ -27,8 +27,11 @@ public class FloatingText : MonoBehaviour
 
     private void Update()
     {
-        // Follows the anchor every frame; a destroyed anchor raises an error here.
-        transform.position = anchor.position;
+        // Follows the anchor every frame while the anchor is there.
+        if (anchor != null)
+        {
+            transform.position = anchor.position;
+        }
     }
 
     void CompleteFade()

@@ -46,6 +46,7 @@ public class InfiniSpawn : MonoBehaviour {
 		foreach (Transform trans in spawnPoints) {
 			if (playerObj == null) {
 				CancelInvoke ();
+				return;
 			}
 
 			// With avoidPlayer off every spawn point is kept; otherwise only points farther than

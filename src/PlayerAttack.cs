@@ -70,6 +70,7 @@ public class PlayerAttack : MonoBehaviour
         GameData.pistolAmmo = pistolAmmo;
         GameData.shotgunAmmo = shotgunAmmo;
         GameData.arAmmo = arAmmo;
+        GameOver.GameOverEvent -= OnDeath;
     }
 
     private void OnDeath()

@@ -45,6 +45,11 @@ public class PlayerMovement : MonoBehaviour
 
         GameOver.GameOverEvent += OnPlayerDeath;
     }
+
+    private void OnDestroy()
+    {
+        GameOver.GameOverEvent -= OnPlayerDeath;
+    }
     
     void Update()
     {
