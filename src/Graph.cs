@@ -153,14 +153,13 @@ public class Graph {
 
 		// iterate and combine with second graph
 		foreach (Vertex v in g2.V) {
-			// Contains uses Equals, which is not overridden, so vertices merge only when they are
-			// the same instance, not by the name-based == operator.
-			if (!V.Contains (v))
+			// vertices merge by the name-based == operator, not by Contains' reference equality
+			if (!V.Exists (x => x == v))
 				V.Add (v);
 		}
 
 		foreach (Edge e in g2.E) {
-			if (!E.Contains (e))
+			if (!E.Exists (x => x == e))
 				E.Add (e);
 		}
 

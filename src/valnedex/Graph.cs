@@ -365,9 +365,8 @@ namespace valnedex
 
 			foreach(Vertex v in g2.V)
 			{
-				// List.Contains uses Equals, which these classes leave as reference equality, not
-				// the == operators.
-				if (vertexList.Contains(v))
+				// Matched with the == operator, by value, not by List.Contains' reference equality.
+				if (vertexList.Exists(x => x == v))
 					continue;
 
 				vertexList.Add(v);
@@ -375,7 +374,7 @@ namespace valnedex
 
 			foreach(Edge e in g2.E)
 			{
-				if (edgeList.Contains(e))
+				if (edgeList.Exists(x => x == e))
 					continue;
 
 				edgeList.Add(e);
