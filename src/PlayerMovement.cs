@@ -166,11 +166,11 @@ public class PlayerMovement : MonoBehaviour
 
     private void OnCollisionStay2D(Collision2D collision)
     {
-        // Touching any collider drops speed back to minSpeed, so acceleration restarts after a
+        // Touching any collider drops speed back to currMinSpeed, so acceleration restarts after a
         // bump.
-        if (moveSpeed > minSpeed)
+        if (moveSpeed > currMinSpeed)
         {
-            moveSpeed = minSpeed;
+            moveSpeed = currMinSpeed;
         }
     }
 }

@@ -13,9 +13,12 @@ public class CityTests : CityTest
         Host.SetAxis("Horizontal", 1);
         Frames(10);
         Assert.InRange(rb.velocity.x, 5.001f, 6f);
+        player.GetComponent<PlayerHealth>().Hit(50);
+        player.SendMessage("OnCollisionStay2D", new Collision2D(player));
+        Frames(1);
+        Assert.InRange(rb.velocity.x, 2.5f, 3f);
 
         Host.SetAxis("Horizontal", 0);
-        player.GetComponent<PlayerHealth>().Hit(50);
         Frames(2);
         Assert.Equal(0, rb.velocity.magnitude);
         Host.SetAxis("Vertical", -1);
