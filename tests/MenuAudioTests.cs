@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
@@ -157,7 +156,7 @@ public class MenuAudioTests : CityTest
         void Music(bool spawner, int tracks, int first = 1)
         {
             Host.Reset();
-            typeof(AudioManager).GetField("aggro", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+            ZeroAggro();
             Load(() =>
             {
             if (spawner) Make<ZombieSpawner>("Spawner");
@@ -179,11 +178,14 @@ public class MenuAudioTests : CityTest
         Frames(1);
         int moves = 0;
         AudioManager.OnMilestone += () => moves++;
-        foreach (char zombie in "+-+")
-            (zombie == '+' ? ZombieBehaviour.OnZombieAggro : ZombieBehaviour.OnZombieDeaggro)(Vector3.zero);
+        void Zombies(string turns)
+        {
+            foreach (char zombie in turns)
+                (zombie == '+' ? ZombieBehaviour.OnZombieAggro : ZombieBehaviour.OnZombieDeaggro)(Vector3.zero);
+        }
+        Zombies("+-+");
         Assert.Equal(0, moves);
-        foreach (char zombie in "+++-")
-            (zombie == '+' ? ZombieBehaviour.OnZombieAggro : ZombieBehaviour.OnZombieDeaggro)(Vector3.zero);
+        Zombies("+++-");
         Assert.Equal(2, moves);
 
         Music(false, 1);

@@ -21,8 +21,11 @@ public abstract class SceneTest
         GameData.Reset();
         GameData.pistolAmmo = GameData.shotgunAmmo = GameData.arAmmo = 0;
         CityData.cities.Clear();
-        typeof(AudioManager).GetField("aggro", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+        ZeroAggro();
     }
+
+    protected static void ZeroAggro() =>
+        typeof(AudioManager).GetField("aggro", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
 
     protected static void Load(Action build)
     {
