@@ -91,7 +91,7 @@ public class AStarPathfinding : Pathfinding<CityNode>
 		// The order of vertices in the path graph decides the travel queue order.
 		foreach(Graph<CityNode>.Vertex v in pathGraph.ToArray())
 		{
-			path.Enqueue((CityNode)v.value);
+			path.Enqueue(v.value);
 		}
 
 		return this.path;

@@ -52,8 +52,7 @@ public class PlayerTravel : MonoBehaviour
 		// Finds player current position
 		if (!string.IsNullOrEmpty(GameData.playerPos))
 		{
-			string playerPos = GameData.playerPos;
-			transform.position = CityData.cities[playerPos].position;
+			transform.position = CityData.cities[GameData.playerPos].position;
 		}
 
 
