@@ -23,7 +23,7 @@ public class NPCHealth : Health
 	public override void Hit(float damage)
 	{
 		// Upper bound is exclusive, giving 0 to 5, one per multiplier entry.
-		int i = Random.Range(0, 6);
+		int i = Random.Range(0, damageMultiplier.Length);
 		Hit(damage, i);
 	}
 
