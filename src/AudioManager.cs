@@ -10,7 +10,7 @@ public class AudioManager : MonoBehaviour {
     static int current;
     static int aggro;
     public static Action OnMilestone;
-    ZombieSpawner zombie;
+    ZombieSpawner spawner;
 
     public AudioSource[] source;
     int currentSource;
@@ -21,7 +21,7 @@ public class AudioManager : MonoBehaviour {
     void Start () {
         play = new Queue<AudioClip>();
 
-        zombie = FindObjectOfType<ZombieSpawner>();
+        spawner = FindObjectOfType<ZombieSpawner>();
         // Empty or missing track list leaves nothing to schedule, so the manager disables itself.
         if(tracks.Length == 0 || tracks == null)
         {
@@ -31,7 +31,7 @@ public class AudioManager : MonoBehaviour {
         }
 
         // Without a spawner no aggro events are hooked, so only the first track plays and loops.
-        if(zombie == null)
+        if(spawner == null)
         {
             current = 0;
             nextStartTime = AudioSettings.dspTime;
@@ -40,7 +40,6 @@ public class AudioManager : MonoBehaviour {
             return;
         }
 
-        int capacity = zombie.maxCount;
         milestones = new int[tracks.Length];
         backtrack = new bool[tracks.Length];
         // Copies each track's exit threshold and backtrack flag into statics so the static aggro
