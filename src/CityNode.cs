@@ -86,8 +86,8 @@ public class CityNode : MonoBehaviour, IPointerClickHandler, IPointerEnterHandle
 		Vector3 pos = transform.position;
 		int dist = PlayerTravel.instance.PredictDistance(this);
 		int time = PlayerTravel.instance.PredictTimeTravelled(this);
-		int days = PlayerTravel.instance.PredictResourcesDepleted(this);
-		preview.ShowThumbnail(pos, cityName, population, dist, time, days);
+		int resources = PlayerTravel.instance.PredictResourcesDepleted(this);
+		preview.ShowThumbnail(pos, cityName, population, dist, time, resources);
 	}
 
 	public void OnPointerExit(PointerEventData eventData)
